@@ -1,0 +1,8 @@
+namespace Sellaro.QfPay
+{
+    public enum Currency
+    {
+        HKD,
+        CNY
+    }
+}

@@ -1,0 +1,7 @@
+namespace Sellaro.QfPay
+{
+    public interface IQfPayClientFactory
+    {
+        IQfPayClient GetClient(string appCode, string key);
+    }
+}

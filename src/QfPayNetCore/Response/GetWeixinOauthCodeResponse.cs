@@ -1,0 +1,6 @@
+namespace Sellaro.QfPay.Response
+{
+    public class GetWeixinOauthCodeResponse
+    {
+    }
+}

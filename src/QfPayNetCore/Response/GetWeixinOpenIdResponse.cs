@@ -1,0 +1,7 @@
+namespace Sellaro.QfPay.Response
+{
+    public class GetWeixinOpenIdResponse : ResponseBase
+    {
+        public string OpenId { get; set; }
+    }
+}
