@@ -21,6 +21,7 @@ namespace Sellaro.QfPay.ServiceDependency
         {
             services.AddHttpClient();
             services.AddScoped<IQfPayClientFactory, QfPayClientFactory>();
+            services.TryAddSingleton(QfPayEnvironment.Test);
             configure?.Invoke(new QfPayBuilder() { Services = services });
             return services;
         }

@@ -18,6 +18,15 @@ namespace Sellaro.QfPay.Tests
         private readonly IQfPayClient _client = CreateClient(b => b.SetEnv(new QfPayEnvironment { RootUrl = "http://127.0.0.1:5080" }));
 
         [Fact]
+        public async Task AddQfPayDefaultsToTestAndSetProdSwitchesToProd()
+        {
+            var request = new GetWeixinOauthCodeRequest("APPCODE1", "r", "MCH1");
+
+            Assert.StartsWith(QfPayEnvironment.Test.RootUrl + "/", await CreateClient(null).ExecuteUrl(request));
+            Assert.StartsWith(QfPayEnvironment.Prod.RootUrl + "/", await CreateClient(b => ServiceDependencyExtensions.SetProd(b)).ExecuteUrl(request));
+        }
+
+        [Fact]
         public async Task OauthCodeUrlIsSignedOnTheRootUrl()
         {
             var url = await _client.ExecuteUrl(new GetWeixinOauthCodeRequest("APPCODE1", "https://shop.example/cb?x=1", "MCH1"));
