@@ -44,7 +44,7 @@ namespace Sellaro.QfPay
 
         public override IDictionary<string, string> GetParameters()
         {
-            return base.GetParameters();
+            return new WeixinQDirectRequest(ShopName, Amount, GoodsName, RedirectUrl, Package, TimeStamp, SignType, PaySign, AppId, NonceStr).GetParameters();
         }
     }
 }

@@ -40,10 +40,13 @@ namespace Sellaro.QfPay.Tests
         {
             var url = await _client.ExecuteUrl(new WeixinQDirectRequest("My Shop", 100, "Tea/Cake", "https://shop.example/done",
                 "prepay_id=abc", "1700000000", "MD5", "PS", "wxAPP", "nonce"));
+            var olderNameUrl = await _client.ExecuteUrl(new WeixinQRidrect("My Shop", 100, "Tea/Cake", "https://shop.example/done",
+                "prepay_id=abc", "1700000000", "MD5", "PS", "wxAPP", "nonce"));
 
             Assert.Equal("https://o2.qfpay.com/q/direct?mchntnm=My%20Shop&txamt=100&goods_name=Tea%2FCake"
                 + "&redirect_url=https%3A%2F%2Fshop.example%2Fdone&package=prepay_id%3Dabc&timeStamp=1700000000"
                 + "&signType=MD5&paySign=PS&appId=wxAPP&nonceStr=nonce&sign=69DB6B3E3499E2FA71029896975D8A08", url);
+            Assert.Equal(url, olderNameUrl);
         }
     }
 }
