@@ -35,7 +35,6 @@ namespace Sellaro.QfPay
 
         public async Task<TOutput> Execute<TOutput>(QfPayExecuteRequest<TOutput> request) where TOutput : ResponseBase
         {
-            var httpClient = _httpClient;
             var url = GetAbsoluteUrl(request);
             var message = new HttpRequestMessage(request.Method, url);
             var sign = GetSign(request, _key);
@@ -44,16 +43,15 @@ namespace Sellaro.QfPay
             if (request.Method != HttpMethod.Get)
             {
                 message.Headers.Add("ContentType", "application/x-www-form-urlencoded");
-                var dic = request.GetParameters();
-                message.Content = new FormUrlEncodedContent(dic);
+                message.Content = new FormUrlEncodedContent(request.GetParameters());
                 var parameterString = await message.Content.ReadAsStringAsync();
-                _logger.LogInformation($"{request.Method.ToString()} {url}: {parameterString}");
+                _logger.LogInformation($"{request.Method} {url}: {parameterString}");
             }
             else
             {
-                _logger.LogInformation($"{request.Method.ToString()} {url}");
+                _logger.LogInformation($"{request.Method} {url}");
             }
-            var response = await httpClient.SendAsync(message);
+            var response = await _httpClient.SendAsync(message);
             response.EnsureSuccessStatusCode();
             var output = JsonConvert.DeserializeObject<TOutput>(await response.Content.ReadAsStringAsync());
             output.CheckSuccess();
@@ -66,7 +64,7 @@ namespace Sellaro.QfPay
             var sign = GetSign(request, _key);
             url = url + "&sign=" + sign;
             _logger.LogInformation("ExecuteUrl url " + url);
-            return url ;
+            return url;
         }
         private string GetSign(QfPayExecuteRequest request, string key)
         {
