@@ -45,7 +45,7 @@ namespace Sellaro.QfPay.Request
             dict.AddIfNotEmpty("end_time", EndTime?.ToString("yyyy-MM-dd HH:mm:ss"));
             dict.AddIfNotEmpty("page", Page.ToString());
             dict.AddIfNotEmpty("page_size", PageSize.ToString());
-            dict.AddIfNotEmpty("total_mark", 1.ToString());
+            dict.AddIfNotEmpty("total_mark", "1");
             return dict;
         }
 
