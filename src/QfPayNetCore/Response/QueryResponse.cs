@@ -30,7 +30,7 @@ namespace Sellaro.QfPay.Response
             [JsonProperty("txamt")]
             public int Amount { get; set; }
             [JsonProperty("sysdtm")]
-            public DateTime SysdTime { get; set; }
+            public DateTime SystemTime { get; set; }
             [JsonProperty("cancel")]
             public string Cancel { get; set; }
             [JsonProperty("respcd")]
